@@ -1,0 +1,42 @@
+using GalleTra.Models;
+using System;
+using System.Linq;
+
+namespace GalleTra.Controllers
+{
+    public static class DefaultOptions
+    {
+
+        //Опеределение базового контекста
+        public static BaseContext getModelContext()
+        {
+            return new BaseContext();
+        }
+        // Фоматирование базы
+        public static void CreateStructure()
+        {
+            BaseContext tempBase = getModelContext();
+            // первое добавление
+            if (tempBase.Passport.ToList().Count <= 0)
+            {
+                Company tempCompany = new Company();
+                Staff tempStaff = new Staff();
+                Passport tempPassport = new Passport();
+                tempCompany.NameCompany = "Default";
+                tempCompany.AddressCompany = "Default";
+                tempStaff.NameStaff = "Default";
+                tempStaff.NameCompany = "Default";
+                tempStaff.ContractStatus = "Ещё не заключен";
+                tempPassport.NameStaff = "Default";
+                tempPassport.LoginStaff = "Default";
+                tempPassport.PasswordStaff = Algoritm.getSecuretyPassword("DefaultDefaultDefault");
+                tempPassport.RoleStaff = "Администратор";
+                tempBase.Entry(tempCompany).State = System.Data.Entity.EntityState.Added;
+                tempBase.Entry(tempStaff).State = System.Data.Entity.EntityState.Added;
+                tempBase.Entry(tempPassport).State = System.Data.Entity.EntityState.Added;
+                tempBase.SaveChanges();
+            }
+        }
+
+    }
+}

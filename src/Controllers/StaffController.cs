@@ -1,0 +1,190 @@
+using GalleTra.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace GalleTra.Controllers
+{
+    public class StaffController : Controller
+    {
+        BaseContext server = new BaseContext();
+
+        [HttpGet]
+        [Authorize(Roles = "Гость, Сотрудник, Администратор")]
+        public ActionResult Default()
+        {
+            return View(server.Staff?.ToList());
+        }
+
+        [HttpPost]
+        [Authorize(Roles = "Сотрудник, Администратор")]
+        public ActionResult ClickButtonList()
+        {
+            string key = Request.Form.Keys[0].ToString();
+            string[] parts = key.Split(':');
+            string _name = parts[0];
+            int _id = int.Parse(parts[1]);
+            switch (_name)
+            {
+                case "create":
+                    {
+                        List<string> companies = new List<string>();
+                        foreach (Models.Company company in server.Company)
+                        {
+                            companies.Add(company.NameCompany);
+                        }
+                        List<string> statuses = new List<string>(new string[3]
+                        {
+                            "Ещё не заключен",
+                            "Заключен",
+                            "Расторгнут"
+                        });
+                        ViewBag.NameCompany = new SelectList(companies);
+                        ViewBag.ContractStatus = new SelectList(statuses);
+                        return View("Create");
+                    }
+                case "edit":
+                    {
+                        Models.Staff staff = server.Staff.Where(e => e.Id == _id).First();
+                        List<string> companies = new List<string>();
+                        foreach (Models.Company company in server.Company)
+                        {
+                            companies.Add(company.NameCompany);
+                        }
+                        List<string> statuses = new List<string>(new string[3]
+                        {
+                            "Ещё не заключен",
+                            "Заключен",
+                            "Расторгнут"
+                        });
+                        ViewBag.NameCompany = new SelectList(companies);
+                        ViewBag.ContractStatus = new SelectList(statuses);
+                        return View("Edit", staff);
+                    }
+                case "delete":
+                    {
+                        Models.Staff staff = server.Staff.Where(e => e.Id == _id).First();
+                        List<string> companies = new List<string>();
+                        foreach (Models.Company company in server.Company)
+                        {
+                            companies.Add(company.NameCompany);
+                        }
+                        List<string> statuses = new List<string>(new string[3]
+                        {
+                            "Ещё не заключен",
+                            "Заключен",
+                            "Расторгнут"
+                        });
+                        ViewBag.NameCompany = new SelectList(companies);
+                        ViewBag.ContractStatus = new SelectList(statuses);
+                        return View("Delete", staff);
+                    }
+                default:
+                    return View();
+            }
+        }
+        
+        // ********************************************************** //
+        // ТАБЛИЦА "Staff"
+        // CREATE
+        // ********************************************************** //
+        [ChildActionOnly]
+        [Authorize(Roles = "Сотрудник, Администратор")]
+        public ActionResult Create()
+        {
+            return View();
+        }
+        [HttpPost]
+        [Authorize(Roles = "Сотрудник, Администратор")]
+        public ActionResult CreateSubmit(string selectedButton, Models.Staff staff)
+        {
+            if (selectedButton == "Сохранить")
+            {
+                ViewBag.ErrorMessage = "";                
+                if ((staff.NameCompany != null) && (staff.NameStaff != null) && (staff.ContractStatus != null))
+                { 
+                    server.Entry(staff).State = System.Data.Entity.EntityState.Added;
+                    server.SaveChanges();
+                    return RedirectToAction("Default", "Staff");
+                }
+                else
+                {
+                    ViewBag.ErrorMessage = "Для успешного сохранения формы все поля должны быть заполнены!";
+                    return View("Create", staff);
+                }
+            }
+            else
+            {
+                return RedirectToAction("Default", "Staff");
+            }
+        }
+        // ********************************************************** //
+        // ТАБЛИЦА "Staff"
+        // EDIT
+        // ********************************************************** //
+        [ChildActionOnly]
+        [Authorize(Roles = "Сотрудник, Администратор")]
+        public ActionResult Edit()
+        {
+            return View();
+        }
+        [HttpPost]
+        [Authorize(Roles = "Сотрудник, Администратор")]
+        public ActionResult EditSubmit(string selectedButton, Models.Staff staff)
+        {
+            if (selectedButton == "Сохранить")
+            {
+                ViewBag.ErrorMessage = "";                
+                if ((staff.NameCompany != null) && (staff.NameStaff != null) && (staff.ContractStatus != null))
+                {
+                    server.Entry(staff).State = System.Data.Entity.EntityState.Modified;
+                    server.SaveChanges();
+                    return RedirectToAction("Default", "Staff");
+                }
+                else
+                {
+                    ViewBag.ErrorMessage = "Для успешного сохранения формы все поля должны быть заполнены!";
+                    return View("Edit", staff);
+                }
+            }
+            else
+            {
+                return RedirectToAction("Default", "Staff");
+            }
+        }
+        // ********************************************************** //
+        // ТАБЛИЦА "Staff"
+        // DELETE
+        // ********************************************************** //
+        [ChildActionOnly]
+        [Authorize(Roles = "Сотрудник, Администратор")]
+        public ActionResult Delete()
+        {
+            return View();
+        }
+        [HttpPost]
+        [Authorize(Roles = "Сотрудник, Администратор")]
+        public ActionResult DeleteSubmit(string selectedButton, Models.Staff staff)
+        {
+            if (selectedButton == "Удалить")
+            {
+                Models.Staff ustaff = server.Staff.Where(e => e.Id == staff.Id).First();
+                server.Entry(ustaff).State = System.Data.Entity.EntityState.Deleted;
+                server.SaveChanges();
+                return RedirectToAction("Default", "Staff");
+            }
+            else
+            {
+                return RedirectToAction("Default", "Staff");
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            server.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+}
