@@ -112,6 +112,8 @@ namespace GalleTra.Controllers
                 else
                 {
                     ViewBag.ErrorMessage = "Для успешного сохранения формы все поля должны быть заполнены!";
+                    ViewBag.NameCompany = new SelectList(server.Company.Select(e => e.NameCompany).ToList());
+                    ViewBag.ContractStatus = new SelectList(new string[] { "Ещё не заключен", "Заключен", "Расторгнут" });
                     return View("Create", staff);
                 }
             }
@@ -146,6 +148,8 @@ namespace GalleTra.Controllers
                 else
                 {
                     ViewBag.ErrorMessage = "Для успешного сохранения формы все поля должны быть заполнены!";
+                    ViewBag.NameCompany = new SelectList(server.Company.Select(e => e.NameCompany).ToList());
+                    ViewBag.ContractStatus = new SelectList(new string[] { "Ещё не заключен", "Заключен", "Расторгнут" });
                     return View("Edit", staff);
                 }
             }
