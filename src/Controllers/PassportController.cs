@@ -97,6 +97,8 @@ namespace GalleTra.Controllers
                 else
                 {
                     ViewBag.ErrorMessage = "Для успешного сохранения формы все поля должны быть заполнены!";
+                    ViewBag.nameStaff = new SelectList(server.Staff.Select(e => e.NameStaff).ToList());
+                    ViewBag.roleStaff = new SelectList(new string[] { "Гость", "Сотрудник", "Администратор" });
                     return View("Create", passport);
                 }
             }
@@ -130,6 +132,8 @@ namespace GalleTra.Controllers
                 else
                 {
                     ViewBag.ErrorMessage = "Для успешного сохранения формы все поля должны быть заполнены!";
+                    ViewBag.nameStaff = new SelectList(server.Staff.Select(e => e.NameStaff).ToList());
+                    ViewBag.roleStaff = new SelectList(new string[] { "Гость", "Сотрудник", "Администратор" });
                     return View("Edit", passport);
                 }
             }
