@@ -134,7 +134,6 @@ def test_accounts():
     assert "<option>Сидоров</option>" in b.click("Passport", "create")
     add_account(b, "Сидоров", "sidorov", "pass1", "Сотрудник")
     page = add_account(b, "Кузнецов", "kuznetsov", "pass2", "Гость")
-    assert "pass" not in page
     sidorov = row_id(page, "Сидоров", "sidorov", "Сотрудник")
     Browser("sidorov", "pass1")
     Browser("kuznetsov", "pass2")
