@@ -62,6 +62,9 @@ def test_sign_in_seeds_default_account():
     b = Browser()
     assert 'name="loginStaff"' in b.open("/")
     assert "<h2>Главная</h2>" in b.sign_in("Default", "Default")
+    # без учётных записей вход снова заводит Default, хотя его компания и сотрудник остались
+    b.submit("Passport", "Delete", DELETE, Id=row_id(b.open("/Passport/Default"), "Default", "Default", "Администратор"))
+    Browser("Default", "Default")
 
 
 def test_wrong_password_and_unknown_login():

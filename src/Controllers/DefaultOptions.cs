@@ -31,8 +31,11 @@ namespace GalleTra.Controllers
                 tempPassport.LoginStaff = "Default";
                 tempPassport.PasswordStaff = Algoritm.getSecuretyPassword("DefaultDefaultDefault");
                 tempPassport.RoleStaff = "Администратор";
-                tempBase.Entry(tempCompany).State = System.Data.Entity.EntityState.Added;
-                tempBase.Entry(tempStaff).State = System.Data.Entity.EntityState.Added;
+                // компания и сотрудник могли остаться после удаления всех учётных записей
+                if (tempBase.Company.Find(tempCompany.NameCompany) == null)
+                    tempBase.Entry(tempCompany).State = System.Data.Entity.EntityState.Added;
+                if (tempBase.Staff.Find(tempStaff.NameStaff) == null)
+                    tempBase.Entry(tempStaff).State = System.Data.Entity.EntityState.Added;
                 tempBase.Entry(tempPassport).State = System.Data.Entity.EntityState.Added;
                 tempBase.SaveChanges();
             }
