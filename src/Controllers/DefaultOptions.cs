@@ -39,6 +39,7 @@ namespace GalleTra.Controllers
                 tempBase.Entry(tempPassport).State = System.Data.Entity.EntityState.Added;
                 tempBase.SaveChanges();
             }
+            tempBase.Dispose();
         }
 
     }
