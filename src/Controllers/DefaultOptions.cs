@@ -1,5 +1,6 @@
 using GalleTra.Models;
 using System;
+using System.Configuration;
 using System.Linq;
 
 namespace GalleTra.Controllers
@@ -28,8 +29,8 @@ namespace GalleTra.Controllers
                 tempStaff.NameCompany = "Default";
                 tempStaff.ContractStatus = "Ещё не заключен";
                 tempPassport.NameStaff = "Default";
-                tempPassport.LoginStaff = "Default";
-                tempPassport.PasswordStaff = Algoritm.getSecuretyPassword("DefaultDefaultDefault");
+                tempPassport.LoginStaff = ConfigurationManager.AppSettings["DefaultLogin"];
+                tempPassport.PasswordStaff = Algoritm.getSecuretyPassword(tempPassport.NameStaff + tempPassport.LoginStaff + ConfigurationManager.AppSettings["DefaultPassword"]);
                 tempPassport.RoleStaff = "Администратор";
                 // компания и сотрудник могли остаться после удаления всех учётных записей
                 if (tempBase.Company.Find(tempCompany.NameCompany) == null)
