@@ -24,59 +24,59 @@ namespace GalleTra.Controllers
         {
             string key = Request.Form.Keys[0].ToString();
             string[] parts = key.Split(':');
-            string _name = parts[0];
-            int _id = int.Parse(parts[1]);
-            switch (_name)
+            string whatDo = parts[0];
+            int id = int.Parse(parts[1]);
+            switch (whatDo)
             {
                 case "create":
                     {
                         List<string> companies = new List<string>();
-                        foreach (Models.Company company in server.Company)
+                        foreach (Company company in server.Company)
                         {
                             companies.Add(company.NameCompany);
                         }
-                        List<string> statuses = new List<string>(new string[3]
+                        List<string> statuses = new List<string>
                         {
                             "Ещё не заключен",
                             "Заключен",
                             "Расторгнут"
-                        });
+                        };
                         ViewBag.NameCompany = new SelectList(companies);
                         ViewBag.ContractStatus = new SelectList(statuses);
                         return View("Create");
                     }
                 case "edit":
                     {
-                        Models.Staff staff = server.Staff.Where(e => e.Id == _id).First();
+                        Staff staff = server.Staff.Where(e => e.Id == id).First();
                         List<string> companies = new List<string>();
-                        foreach (Models.Company company in server.Company)
+                        foreach (Company company in server.Company)
                         {
                             companies.Add(company.NameCompany);
                         }
-                        List<string> statuses = new List<string>(new string[3]
+                        List<string> statuses = new List<string>
                         {
                             "Ещё не заключен",
                             "Заключен",
                             "Расторгнут"
-                        });
+                        };
                         ViewBag.NameCompany = new SelectList(companies);
                         ViewBag.ContractStatus = new SelectList(statuses);
                         return View("Edit", staff);
                     }
                 case "delete":
                     {
-                        Models.Staff staff = server.Staff.Where(e => e.Id == _id).First();
+                        Staff staff = server.Staff.Where(e => e.Id == id).First();
                         List<string> companies = new List<string>();
-                        foreach (Models.Company company in server.Company)
+                        foreach (Company company in server.Company)
                         {
                             companies.Add(company.NameCompany);
                         }
-                        List<string> statuses = new List<string>(new string[3]
+                        List<string> statuses = new List<string>
                         {
                             "Ещё не заключен",
                             "Заключен",
                             "Расторгнут"
-                        });
+                        };
                         ViewBag.NameCompany = new SelectList(companies);
                         ViewBag.ContractStatus = new SelectList(statuses);
                         return View("Delete", staff);
@@ -98,7 +98,7 @@ namespace GalleTra.Controllers
         }
         [HttpPost]
         [Authorize(Roles = "Сотрудник, Администратор")]
-        public ActionResult CreateSubmit(string selectedButton, Models.Staff staff)
+        public ActionResult CreateSubmit(string selectedButton, Staff staff)
         {
             if (selectedButton == "Сохранить")
             {
@@ -134,7 +134,7 @@ namespace GalleTra.Controllers
         }
         [HttpPost]
         [Authorize(Roles = "Сотрудник, Администратор")]
-        public ActionResult EditSubmit(string selectedButton, Models.Staff staff)
+        public ActionResult EditSubmit(string selectedButton, Staff staff)
         {
             if (selectedButton == "Сохранить")
             {
@@ -170,12 +170,12 @@ namespace GalleTra.Controllers
         }
         [HttpPost]
         [Authorize(Roles = "Сотрудник, Администратор")]
-        public ActionResult DeleteSubmit(string selectedButton, Models.Staff staff)
+        public ActionResult DeleteSubmit(string selectedButton, Staff staff)
         {
             if (selectedButton == "Удалить")
             {
-                Models.Staff ustaff = server.Staff.Where(e => e.Id == staff.Id).First();
-                server.Entry(ustaff).State = System.Data.Entity.EntityState.Deleted;
+                Staff staffToDelete = server.Staff.Where(e => e.Id == staff.Id).First();
+                server.Entry(staffToDelete).State = System.Data.Entity.EntityState.Deleted;
                 server.SaveChanges();
                 return RedirectToAction("Default", "Staff");
             }
