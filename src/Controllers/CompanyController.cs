@@ -10,9 +10,7 @@ namespace GalleTra.Controllers
         [Authorize(Roles = "Гость, Сотрудник, Администратор")]
         public ActionResult Default()
         {
-            var allCompany = server.Company;
-
-            return View(allCompany?.ToList());
+            return View(server.Company?.ToList());
         }
 
         [HttpPost]
@@ -32,12 +30,12 @@ namespace GalleTra.Controllers
                     return View("Create");
 
                 case "edit":
-                    var ToEdit = server.Company.Where(e => e.Id == id).First();
-                    return View("Edit", ToEdit);
+                    var toEdit = server.Company.Where(e => e.Id == id).First();
+                    return View("Edit", toEdit);
 
                 case "delete":
-                    var ToDelete = server.Company.Where(e => e.Id == id).First();
-                    return View("Delete", ToDelete);
+                    var toDelete = server.Company.Where(e => e.Id == id).First();
+                    return View("Delete", toDelete);
             }
 
             return View();
