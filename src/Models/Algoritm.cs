@@ -8,9 +8,9 @@ namespace GalleTra.Models
     {
         static public string getSecuretyPassword(string password)
         {
-            MD5CryptoServiceProvider MD5 = new MD5CryptoServiceProvider();
+            MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 
-            return BitConverter.ToString(MD5.ComputeHash(Encoding.Default.GetBytes(password))).ToLower().Replace("-", "");
+            return BitConverter.ToString(md5.ComputeHash(Encoding.Default.GetBytes(password))).ToLower().Replace("-", "");
         }
     }
 }
